@@ -1,4 +1,5 @@
 using UnityEngine;
+using PathUI;
 
 public class Button 
 	: MonoBehaviour 

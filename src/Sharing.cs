@@ -31,10 +31,8 @@ public static class Sharing
         else 
 		{
 			filepath = SaveImageOnPath( tex, "screenshot.png" );
+			SharingPluginManager.ShareImageWithNativeShareIntent( filepath, chooserText );
        }
-        // Runs in both branches, so with no texture it also shares the still empty path right
-        // away.
-        SharingPluginManager.ShareImageWithNativeShareIntent( filepath, chooserText );
     }
 
 	/// <summary>Saves the image we are going to share</summary>

@@ -10,5 +10,6 @@ public class TargetFPS : MonoBehaviour
 
 	void Awake()
 	{
+		Application.targetFrameRate = FPS;
 	}
 }
