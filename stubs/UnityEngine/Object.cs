@@ -57,7 +57,7 @@ namespace UnityEngine
 	{
 		public string tag = "Untagged";
 		public int layer;
-		internal bool m_active = true, m_keep, m_prefab;
+		internal bool m_keep, m_prefab;
 		internal List<Component> m_components = new List<Component>();
 		private Transform m_transform;
 
@@ -71,17 +71,9 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return m_transform; } }
-		public bool activeSelf { get { return m_active; } }
-		public bool activeInHierarchy { get { return m_active && (m_transform.m_parent == null || m_transform.m_parent.gameObject.activeInHierarchy); } }
+		/// <summary>Nothing here deactivates an object.</summary>
+		public bool activeSelf { get { return true; } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-
-		public void SetActive(bool value)
-		{
-			if(m_active == value) return;
-			if(!value) World.Broadcast(this, "OnDisable", false);
-			m_active = value;
-			if(value) World.Wake(this);
-		}
 
 		public T AddComponent<T>() where T : Component
 		{
@@ -110,10 +102,10 @@ namespace UnityEngine
 			World.Send(this, methodName, null);
 		}
 
-		/// <summary>The first active object with that tag, in creation order.</summary>
+		/// <summary>The first object with that tag, in creation order.</summary>
 		public static GameObject FindWithTag(string tag)
 		{
-			return World.s_objects.Find(go => go.tag == tag && go.activeInHierarchy);
+			return World.s_objects.Find(go => go.tag == tag);
 		}
 
 		public static GameObject FindGameObjectWithTag(string tag)
@@ -140,7 +132,7 @@ namespace UnityEngine
 		private bool m_enabled = true;
 		internal bool m_awoken, m_started;
 
-		/// <summary>Sends OnEnable or OnDisable when it changes on an awake, active object.</summary>
+		/// <summary>Sends OnEnable or OnDisable when it changes on an awake object.</summary>
 		public bool enabled
 		{
 			get { return m_enabled; }
@@ -148,7 +140,7 @@ namespace UnityEngine
 			{
 				if(m_enabled == value) return;
 				m_enabled = value;
-				if(m_awoken && gameObject.activeInHierarchy) World.Send(this, value ? "OnEnable" : "OnDisable", null);
+				if(m_awoken) World.Send(this, value ? "OnEnable" : "OnDisable", null);
 			}
 		}
 	}

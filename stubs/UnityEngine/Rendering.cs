@@ -19,9 +19,9 @@ namespace UnityEngine
 		{
 			get
 			{
-				Camera cam = World.s_objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Camera>())
+				Camera cam = World.s_objects.Select(g => g.GetComponent<Camera>())
 					.FirstOrDefault(c => c != null && c.enabled && c.orthographic);
-				if(cam == null || !enabled || !gameObject.activeInHierarchy) return false;
+				if(cam == null || !enabled) return false;
 				Vector3 d = transform.position - cam.transform.position, s = transform.lossyScale;
 				float h = cam.orthographicSize;
 				return MathF.Abs(d.x) < MathF.Abs(s.x) / 2 + h * Screen.width / Screen.height && MathF.Abs(d.y) < MathF.Abs(s.y) / 2 + h;

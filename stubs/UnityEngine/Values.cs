@@ -32,8 +32,6 @@ namespace UnityEngine
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator *(float d, Vector3 a) { return a * d; }
-		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 
 		/// <summary>Equal within Unity's tolerance, so positions computed twice still compare equal.</summary>
 		public static bool operator ==(Vector3 a, Vector3 b) { Vector3 d = a - b; return d.x * d.x + d.y * d.y + d.z * d.z < 9.99999944E-11f; }
@@ -61,8 +59,6 @@ namespace UnityEngine
 			return new Quaternion(0, MathF.Sin(y * h), 0, MathF.Cos(y * h)) * new Quaternion(MathF.Sin(x * h), 0, 0, MathF.Cos(x * h))
 				* new Quaternion(0, 0, MathF.Sin(z * h), MathF.Cos(z * h));
 		}
-
-		public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
 
 		/// <summary>Each angle in [0, 360).</summary>
 		public Vector3 eulerAngles
@@ -154,9 +150,6 @@ namespace UnityEngine
 
 		public static float Cos(float f) { return MathF.Cos(f); }
 		public static float Sin(float f) { return MathF.Sin(f); }
-		public static float Abs(float f) { return MathF.Abs(f); }
-		public static float Min(float a, float b) { return MathF.Min(a, b); }
-		public static float Max(float a, float b) { return MathF.Max(a, b); }
 		public static float Clamp01(float f) { return Math.Clamp(f, 0f, 1f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static int RoundToInt(float f) { return (int)MathF.Round(f); }
@@ -173,10 +166,7 @@ namespace UnityEngine
 	{
 		private static System.Random s_random = new System.Random();
 
-		public static float value { get { return (float)s_random.NextDouble(); } }
-
 		/// <summary>From min up to, but not including, max.</summary>
 		public static int Range(int min, int max) { return min < max ? s_random.Next(min, max) : min; }
-		public static float Range(float min, float max) { return min + value * (max - min); }
 	}
 }

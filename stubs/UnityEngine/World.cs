@@ -5,6 +5,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
+
+[assembly: InternalsVisibleTo("Tests")]
 
 namespace UnityEngine
 {
@@ -60,7 +63,7 @@ namespace UnityEngine
 		/// <summary>Registers the code that builds a scene, as the scene file would.</summary>
 		public static void AddScene(string name, Action build)
 		{
-			if(!s_scenes.ContainsKey(name)) s_sceneNames.Add(name);
+			s_sceneNames.Add(name);
 			s_scenes[name] = build;
 		}
 
@@ -186,7 +189,7 @@ namespace UnityEngine
 
 		private static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
 		{
-			GameObject go = new GameObject(source.name) { tag = source.tag, layer = source.layer, m_active = source.m_active };
+			GameObject go = new GameObject(source.name) { tag = source.tag, layer = source.layer };
 			Transform t = go.transform, s = source.transform;
 			t.m_localPosition = s.m_localPosition;
 			t.m_localRotation = s.m_localRotation;
@@ -206,29 +209,24 @@ namespace UnityEngine
 			return go;
 		}
 
-		/// <summary>Awake then OnEnable for the behaviours of an active hierarchy that have not woken; OnEnable alone for the others.</summary>
+		/// <summary>Awake, then OnEnable where enabled, for the behaviours of a hierarchy that have not woken.</summary>
 		internal static void Wake(GameObject root)
 		{
-			foreach(GameObject go in Tree(root).Where(g => g.activeInHierarchy).ToList())
-				foreach(Behaviour b in go.m_components.OfType<Behaviour>().ToList())
+			foreach(GameObject go in Tree(root).ToList())
+				foreach(Behaviour b in go.m_components.OfType<Behaviour>().Where(b => !b.m_awoken).ToList())
 				{
-					if(b.m_destroyed) continue;
-					bool first = !b.m_awoken;
 					b.m_awoken = true;
-					if(first) Send(b, "Awake", null);
+					Send(b, "Awake", null);
 					if(b.enabled) Send(b, "OnEnable", null);
 				}
 		}
 
-		/// <summary>Sends a message to the awake, enabled behaviours of a hierarchy.</summary>
-		internal static void Broadcast(GameObject root, string message, bool withDestroy)
+		/// <summary>OnDisable where enabled, then OnDestroy, for a behaviour that woke.</summary>
+		private static void Unload(Behaviour b)
 		{
-			foreach(GameObject go in Tree(root).ToList())
-				foreach(Behaviour b in go.m_components.OfType<Behaviour>().Where(b => b.m_awoken).ToList())
-				{
-					if(b.enabled && go.activeInHierarchy) Send(b, message, null);
-					if(withDestroy) Send(b, "OnDestroy", null);
-				}
+			if(!b.m_awoken) return;
+			if(b.enabled) Send(b, "OnDisable", null);
+			Send(b, "OnDestroy", null);
 		}
 
 		private static void DestroyNow(Object o)
@@ -236,17 +234,14 @@ namespace UnityEngine
 			if(o == null) return;
 			if(o is Component c)
 			{
-				if(c is Behaviour b && b.m_awoken)
-				{
-					if(b.enabled && c.gameObject.activeInHierarchy) Send(b, "OnDisable", null);
-					Send(b, "OnDestroy", null);
-				}
+				if(c is Behaviour b) Unload(b);
 				c.m_destroyed = true;
 				c.gameObject.m_components.Remove(c);
 				return;
 			}
 			GameObject root = (GameObject)o;
-			Broadcast(root, "OnDisable", true);
+			foreach(GameObject go in Tree(root).ToList())
+				go.m_components.OfType<Behaviour>().ToList().ForEach(Unload);
 			if(root.transform.m_parent != null) root.transform.m_parent.m_children.Remove(root.transform);
 			foreach(GameObject go in Tree(root).ToList())
 			{
@@ -269,13 +264,13 @@ namespace UnityEngine
 			if(c.m_wait is IEnumerator nested) c.m_wait = c.m_owner.StartCoroutine(nested);
 		}
 
-		/// <summary>Resumes each coroutine whose wait is over; an inactive or destroyed owner stops it.</summary>
+		/// <summary>Resumes each coroutine whose wait is over; a destroyed owner stops it.</summary>
 		private static void RunCoroutines(bool endOfFrame)
 		{
 			foreach(Coroutine c in s_coroutines.ToList())
 			{
 				if(c.m_done) continue;
-				if(c.m_owner == null || !c.m_owner.gameObject.activeInHierarchy)
+				if(c.m_owner == null)
 				{
 					c.m_done = true;
 					continue;
@@ -295,8 +290,7 @@ namespace UnityEngine
 		/// <summary>Enter and exit messages for overlapping world bounds of enabled colliders, one side with a Rigidbody2D.</summary>
 		private static void Triggers()
 		{
-			List<Collider2D> colliders = s_objects.Where(g => g.activeInHierarchy)
-				.SelectMany(g => g.m_components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+			List<Collider2D> colliders = s_objects.SelectMany(g => g.m_components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
 			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
 			for(int i = 0; i < colliders.Count; i++)
 				for(int j = i + 1; j < colliders.Count; j++)
@@ -320,7 +314,7 @@ namespace UnityEngine
 
 		private static bool Valid(Collider2D c)
 		{
-			return c != null && c.enabled && c.gameObject.activeInHierarchy;
+			return c != null && c.enabled;
 		}
 
 		private static IEnumerable<GameObject> Tree(GameObject go)
@@ -330,10 +324,10 @@ namespace UnityEngine
 				foreach(GameObject g in Tree(child.gameObject)) yield return g;
 		}
 
-		/// <summary>The awake, enabled behaviours of active objects that pass the filter.</summary>
+		/// <summary>The awake, enabled behaviours that pass the filter.</summary>
 		private static List<Behaviour> Live(Func<Behaviour, bool> filter)
 		{
-			return s_objects.Where(g => g.activeInHierarchy).SelectMany(g => g.m_components.OfType<Behaviour>())
+			return s_objects.SelectMany(g => g.m_components.OfType<Behaviour>())
 				.Where(b => b.m_awoken && b.enabled && filter(b)).ToList();
 		}
 
