@@ -15,8 +15,7 @@ public class GUI2 : GUI
 		// 2.
 		Vector2 scale = new Vector2(Screen.width/width, Screen.height/sizeHeight);
 		Matrix4x4 matrix = Matrix4x4.identity;
-		// Translation is Vector3.one, which shifts everything by one unit before scaling.
-		matrix.SetTRS(Vector3.one, Quaternion.identity, new Vector3(scale.x, scale.y, 1));
+		matrix.SetTRS(Vector3.zero, Quaternion.identity, new Vector3(scale.x, scale.y, 1));
 		GUI.matrix = matrix;
 	}
 

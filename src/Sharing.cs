@@ -88,6 +88,7 @@ public static class Sharing
 			
 			// save it to file so we can send it or inspect it
 			File.WriteAllBytes( savePath, tex.EncodeToPNG() );
+			Object.Destroy( tex );
 			
 			if( completionHandler != null ) 
 				completionHandler( savePath );

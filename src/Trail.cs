@@ -53,6 +53,11 @@ public class Trail : MonoBehaviour
 		m_pointsList.Add(new Point(m_transform));
 		m_pointsList.Add(new Point(m_transform));
 	}
+	void OnDestroy()
+	{
+		Destroy(m_trail);
+		Destroy(m_instanceMaterial);
+	}
 	void Update()
 	{
 		if(!onFixedUpdate && m_pointsList.Count > 0)
@@ -129,10 +134,9 @@ public class Trail : MonoBehaviour
 		
 		float ts = 1.0f;
 		
-		if(m_pointsList.Count > 1)
+		if(m_pointsList.Count > 1 && m_pointsList[m_pointsList.Count - 1].timeAlive > m_pointsList[0].timeAlive)
 		{
-			// Maps point ages onto U from 0 at the head to 1 at the tail; with equal ages this
-			// divides by zero.
+			// Maps point ages onto U from 0 at the head to 1 at the tail; with equal ages U stays 0.
 			ts = 1.0f / (m_pointsList[m_pointsList.Count - 1].timeAlive - m_pointsList[0].timeAlive);
 		}
 		
@@ -199,7 +203,7 @@ public class Trail : MonoBehaviour
 
 	void RemoveExpired()
 	{
-		for(int i = 0; i < m_pointsList.Count; i++)
+		for(int i = m_pointsList.Count - 1; i >= 0; i--)
 		{
 			if(m_pointsList[i].timeAlive > lifeTime)
 				m_pointsList.RemoveAt(i);
@@ -221,8 +225,7 @@ public class Trail : MonoBehaviour
 	class ListArray<T> : List<T>
 	{
 		/// <summary>
-		/// Reuses one buffer across frames; it may be longer than Count, with stale entries past
-		/// Count.
+		/// Reuses one buffer across frames while Count stays the same.
 		/// </summary>
 		private T[] array;
 		
@@ -233,7 +236,7 @@ public class Trail : MonoBehaviour
 		
 		public new T[] ToArray()
 		{
-			if(array.Length < Count)
+			if(array.Length != Count)
 				ResizeArray(Count);
 			
 			for(int i = 0; i < Count; i++)

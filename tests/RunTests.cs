@@ -57,6 +57,28 @@ public class RunTests {
 	}
 
 	[Fact]
+	public void TrailDropsExpiredCornersAndGoesWithTheDot(){
+		Game.Play(true);
+		Program.Wait(0.7f);
+		Transform player = Game.Player.transform;
+		player.GetComponent<Trail>().lifeTime = 1;
+		Program.Wait(1.2f);
+		GameObject trail = World.s_objects.First(g => g.name == "Trail");
+		Mesh mesh = trail.GetComponent<MeshFilter>().mesh;
+		for(int i = 0; i < 4; i++){
+			player.rotation *= Quaternion.Euler(0, 0, i % 2 == 0 ? 2 : -2);
+			World.Step();
+		}
+		int withCorners = mesh.vertices.Length;
+		Program.Wait(1.2f);
+		Assert.True(mesh.vertices.Length < withCorners);
+		Material material = trail.renderer.material;
+		Object.Destroy(player.gameObject);
+		World.Step();
+		Assert.True(trail == null && material == null);
+	}
+
+	[Fact]
 	public void LeavingEveryRoomEndsTheRunAndKeepsTheBestScore(){
 		Game.Play();
 		Program.Wait(2f);

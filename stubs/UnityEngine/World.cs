@@ -239,7 +239,11 @@ namespace UnityEngine
 				c.gameObject.m_components.Remove(c);
 				return;
 			}
-			GameObject root = (GameObject)o;
+			if(!(o is GameObject root))
+			{
+				o.m_destroyed = true;
+				return;
+			}
 			foreach(GameObject go in Tree(root).ToList())
 				go.m_components.OfType<Behaviour>().ToList().ForEach(Unload);
 			if(root.transform.m_parent != null) root.transform.m_parent.m_children.Remove(root.transform);
