@@ -43,18 +43,17 @@ public class RandomPath
 	{
 		calls ++;
 		
-		float min = b;
-		float max = a;
+		float max = b;
+		float min = a;
 
 		if(a > b)
 		{
-			min = a;
-			max = b;
+			max = a;
+			min = b;
 		}
 
-		// Despite the names, min holds the larger bound; the result lies between a and b in either
-		// order.
-		return (float)m_sRandom.NextDouble() * (min - max) + max;
+		// The result lies between a and b in either order.
+		return (float)m_sRandom.NextDouble() * (max - min) + min;
 	}
 	
 	//FI Same as Range function but will take a Vector2 containing min and max values as parameter
