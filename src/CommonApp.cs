@@ -94,7 +94,7 @@ public class CommonApp : MonoBehaviour
 
 		// Create the manager object
 		var obj = new GameObject("CommonPersistentGameObject");
-		_instance = obj.AddComponent<CommonApp>() as CommonApp;
+		_instance = obj.AddComponent<CommonApp>();
 
 		// Make instance persistent
 		DontDestroyOnLoad(obj);
