@@ -11,8 +11,8 @@ public class RuleTests {
 		World.Step();
 		Assert.Equal(40, level.settings.playerSpeed);
 		Assert.Equal(0.69f, level.settings.roomChance, 4);
-		Assert.Equal(new Vector2(31, 41), (Vector2)level.settings.roomSize);
-		Assert.Equal(new Vector2(6, 14), (Vector2)level.settings.crossX);
+		Assert.Equal(new Vector2(31, 41), level.settings.roomSize);
+		Assert.Equal(new Vector2(6, 14), level.settings.crossX);
 		Assert.Equal(0.1f, level.settings.slowPUDropChance);
 		Assert.Equal(1, level.settings.scorePUCount);
 	}
